@@ -21,9 +21,9 @@ namespace GeographicRepresentation.TestLib
         {
             // Each test gets a fresh copy of the data file from the Lib project, so saves and
             // removals in one test never reach the source file; the relative path assumes the
-            // tests run three levels below the solution folder.
+            // tests run four levels below the solution folder (bin\Debug\net48 of the tests).
             string sDestDataFile = string.Format("{0}\\{1}", Directory.GetCurrentDirectory(), "Resources\\data.xml");
-            string sSrcDataFile = string.Format("{0}\\..\\..\\..\\Lib\\{1}", Directory.GetCurrentDirectory(), "Resources\\data.xml");
+            string sSrcDataFile = string.Format("{0}\\..\\..\\..\\..\\001_GeographicRepresentationLib\\src\\{1}", Directory.GetCurrentDirectory(), "Resources\\data.xml");
             // File.Copy fails if the destination folder does not exist, so it is created first;
             // CreateDirectory does nothing if it already exists.
             Directory.CreateDirectory(string.Format("{0}\\{1}", Directory.GetCurrentDirectory(), "Resources"));
@@ -142,6 +142,7 @@ namespace GeographicRepresentation.TestLib
             newCountry.CountryName = "France";
             newCountry.Size = 674843;
             newCountry.BirthRate = 2.02F;
+            newCountry.OnSaveCompleted += new OperationCompletedDelegate(OperationSaveCompleted);
 
             // A new event per test, so a signal left set by an earlier asynchronous call cannot
             // satisfy the wait below.
@@ -187,6 +188,7 @@ namespace GeographicRepresentation.TestLib
             newContinent.ContinentName = "Asia";
             newContinent.NumberOfCountries = 47;
             newContinent.BestCityToBeIn = "Bangkok";
+            newContinent.OnSaveCompleted += new OperationCompletedDelegate(OperationSaveCompleted);
 
             m_Event = new AutoResetEvent(false);
             m_bOperationResult = false;

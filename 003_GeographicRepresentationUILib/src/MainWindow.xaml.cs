@@ -156,6 +156,39 @@ namespace GeographicRepresentation.UILib
             args.CanExecute = this.treeView.SelectedObject != null;
         }
 
+        private void onEditObject(object sender, ExecutedRoutedEventArgs args)
+        {
+            // The dialog is picked by the interfaces of the selection's runtime type, as in
+            // canAddCountry.
+            IReadOnlyViewModel selectedObject = this.treeView.SelectedObject;
+            Type[] interfaces = selectedObject.GetType().GetInterfaces();
+            bool? dialogResult = null;
+
+            if (interfaces.Contains(typeof(IReadOnlyContinentViewModel)))
+            {
+                EditContinentWindow wind = new EditContinentWindow(((IContinentViewModel)selectedObject).Id);
+                dialogResult = wind.ShowDialog();
+            }
+            else if (interfaces.Contains(typeof(IReadonlyCountryViewModel)))
+            {
+                EditCountryWindow wind = new EditCountryWindow(false, ((ICountryViewModel)selectedObject).Id);
+                dialogResult = wind.ShowDialog();
+            }
+            else if (interfaces.Contains(typeof(IReadOnlyCityViewModel)))
+            {
+                // The city dialog holds a timer for the time at the city, so it is disposed.
+                using (EditCityWindow wind = new EditCityWindow(false, ((ICityViewModel)selectedObject).Id))
+                {
+                    dialogResult = wind.ShowDialog();
+                }
+            }
+
+            if (dialogResult.HasValue && dialogResult.Value)
+            {
+                this.treeView.UpdateData();
+            }
+        }
+
         private void canEditObject(object sender, CanExecuteRoutedEventArgs args)
         {
             args.CanExecute = this.treeView.SelectedObject != null;

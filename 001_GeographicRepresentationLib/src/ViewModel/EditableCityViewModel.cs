@@ -55,10 +55,12 @@ namespace GeographicRepresentation.Lib.ViewModel
 
         public void Cancel()
         {
-            // Only Name is restored; Population and TimeZone changes survive Cancel.
+            // Restores the fields kept by the edit constructor; a new city has none to restore.
             if (m_OrigCity != null)
             {
                 City.Name = m_OrigCity.Name;
+                City.Population = m_OrigCity.Population;
+                City.TimeZone = m_OrigCity.TimeZone;
             }
         }
 

@@ -83,16 +83,21 @@ namespace GeographicRepresentation.Lib.ViewModel
             // dispatch an event if we are registered
             if (OnSaveCompleted != null)
             {
-                // Passes false, unlike the city and continent views, which pass true.
-                OnSaveCompleted(false);
+                OnSaveCompleted(true);
             }
         }
 
         /// <summary>
-        /// Intentionally empty: edits made through the view are not reverted.
+        /// Restores the fields kept by the edit constructor; in add mode nothing is restored.
         /// </summary>
         public void Cancel()
         {
+            if (m_OrigCountry != null)
+            {
+                Country.Name = m_OrigCountry.Name;
+                Country.Size = m_OrigCountry.Size;
+                Country.BirthRate = m_OrigCountry.BirthRate;
+            }
         }
 
         public event OperationCompletedDelegate OnSaveCompleted;
