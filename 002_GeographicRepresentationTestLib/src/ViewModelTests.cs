@@ -409,6 +409,60 @@ namespace GeographicRepresentation.TestLib
         }
 
         /// <summary>
+        ///A test for TestRefresh
+        ///</summary>
+        [TestMethod()]
+        public void TestRefresh()
+        {
+            // Starts from the copied data file, whatever earlier tests left in memory.
+            DataManager.Instance.LoadDataFromStorage();
+            IContinentsListViewModel continentsVM = InterfacesFactory.Instance.GetContinentsListViewModel();
+            IReadOnlyContinentViewModel continentVM = continentsVM.Continents.First();
+            IReadonlyCountryViewModel countryVM = continentVM.Countries.First();
+
+            IEditableCountryViewModel newCountry = InterfacesFactory.Instance.GetEditableCountryViewModelForAdd(continentVM.Id);
+            newCountry.CountryName = "Spain";
+            newCountry.Size = 505990;
+            newCountry.BirthRate = 7.1F;
+            newCountry.Save();
+            IEditableCityViewModel newCity = InterfacesFactory.Instance.GetEditableCityViewModelForAdd(countryVM.Id);
+            newCity.CityName = "Munich";
+            newCity.Population = 1488000;
+            newCity.TimeZone = 1;
+            newCity.Save();
+
+            Assert.IsNull(continentVM.Countries.FirstOrDefault(c => c.Id == newCountry.Id), "Country shown before refresh");
+            Assert.IsNull(countryVM.Cities.FirstOrDefault(c => c.Id == newCity.Id), "City shown before refresh");
+            continentVM.Refresh();
+            countryVM.Refresh();
+            Assert.IsNotNull(continentVM.Countries.FirstOrDefault(c => c.Id == newCountry.Id), "Country not shown after refresh");
+            Assert.IsNotNull(countryVM.Cities.FirstOrDefault(c => c.Id == newCity.Id), "City not shown after refresh");
+        }
+
+        /// <summary>
+        ///A test for TestRemoveContinentWithCountries
+        ///</summary>
+        [TestMethod()]
+        public void TestRemoveContinentWithCountries()
+        {
+            DataManager.Instance.LoadDataFromStorage();
+            Continent continent = DataManager.Instance.GetAllContinents().First(c => c.Countries.Count > 0);
+            Guid[] countryIds = continent.Countries.Select(c => c.Id).ToArray();
+            Guid[] cityIds = continent.Countries.SelectMany(c => c.Cities).Select(c => c.Id).ToArray();
+            IContinentsListViewModel continentsVM = InterfacesFactory.Instance.GetContinentsListViewModel();
+
+            continentsVM.RemoveGeographicObject(continentsVM.Continents.First(c => c.Id == continent.Id));
+
+            Assert.IsTrue(countryIds.All(id => DataManager.Instance.GetCountry(id) == null), "A country of the removed continent remains");
+            Assert.IsTrue(cityIds.All(id => DataManager.Instance.GetCity(id) == null), "A city of the removed continent remains");
+            // The removal must also have reached the saved file.
+            DataManager.Instance.LoadDataFromStorage();
+            Assert.IsNull(DataManager.Instance.GetContinent(continent.Id), "The continent was not saved as removed");
+            Assert.IsTrue(countryIds.All(id => DataManager.Instance.GetCountry(id) == null), "A country of the removed continent was not saved as removed");
+            Assert.IsTrue(cityIds.All(id => DataManager.Instance.GetCity(id) == null), "A city of the removed continent was not saved as removed");
+        }
+
+        /// <summary>
         /// Signature that matches RemoveGeographicObject, so it can be started with BeginInvoke.
         /// </summary>
         internal delegate void RemoveObjectDelegate(IReadOnlyViewModel obj);
