@@ -47,12 +47,12 @@ namespace GeographicRepresentation.Lib.ViewModel
         }
 
         /// <summary>
-        /// Adds TimeZone hours to the machine's local time, so TimeZone is an hour offset applied
-        /// to local time. Example: local 10:00 with TimeZone 3 gives 13:00.
+        /// Returns the current time at the city: UTC plus TimeZone hours, since TimeZone is the
+        /// city's UTC offset. Example: 10:00 UTC with TimeZone 3 gives 13:00.
         /// </summary>
         public DateTime GetCurrentTime()
         {
-            DateTime currentTime = DateTime.Now;
+            DateTime currentTime = DateTime.UtcNow;
             currentTime = currentTime.AddHours(m_City.TimeZone);
 
             return currentTime;
