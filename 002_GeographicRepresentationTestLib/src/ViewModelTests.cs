@@ -73,6 +73,8 @@ namespace GeographicRepresentation.TestLib
             // 24 = 0. If the clock crosses an hour boundary between the two readings, this can
             // fail without a fault in the code.
             Assert.IsTrue(dt.Hour == (nHours + 1) % 24, "Time zone not changed");
+            // The time at the city is UTC plus its offset, whatever the machine's own time zone.
+            Assert.IsTrue(Math.Abs((dt - DateTime.UtcNow.AddHours(newCity.TimeZone)).TotalMinutes) < 1, "Current time is not UTC plus the time zone");
 
             // Reset before starting Save, so a result left over from an earlier save cannot make
             // the checks below run or be skipped.
@@ -84,9 +86,11 @@ namespace GeographicRepresentation.TestLib
             // Wait to complete
             bool bSignaled = m_Event.WaitOne(WaitTimeManager.Interval);
             Assert.IsTrue(bSignaled, "Operation didn't complete");
+            Assert.IsNull(m_OperationException, "Save threw an exception");
+            Assert.IsTrue(m_bOperationResult, "Save didn't report success");
 
-            // Only checks persistence and cancel when the view model reported success through
-            // OnSaveCompleted; a failed save passes silently.
+            // Persistence and cancel are checked once the view model reported success through
+            // OnSaveCompleted.
             if (m_bOperationResult)
             {
                 IEditableCityViewModel editableCity = InterfacesFactory.Instance.GetEditableCityViewModelForEdit(newCity.Id);
@@ -107,6 +111,7 @@ namespace GeographicRepresentation.TestLib
             }
         }
         private bool m_bOperationResult;
+        private Exception m_OperationException;
         void OperationSaveCompleted(bool bSuccess)
         {
             m_bOperationResult = bSuccess;
@@ -118,16 +123,26 @@ namespace GeographicRepresentation.TestLib
         /// </summary>
         void OperationCompleted(IAsyncResult result)
         {
-            // The event is set before EndInvoke runs, so the waiting test can resume while this
-            // callback is still finishing; any exception rethrown by EndInvoke or the assert here
-            // surfaces on the thread-pool thread, not in the test method.
-            m_Event.Set();
-            if (result.IsCompleted)
+            // The event is set only after EndInvoke has run; an exception it rethrows, or the
+            // assert here raises, is kept for the waiting test instead of surfacing on the
+            // thread-pool thread.
+            try
             {
-                SimpleOperationDelegate handlerDestination = result.AsyncState as SimpleOperationDelegate;
-                Assert.IsNotNull(handlerDestination, "Invalid object returned to callback");
+                if (result.IsCompleted)
+                {
+                    SimpleOperationDelegate handlerDestination = result.AsyncState as SimpleOperationDelegate;
+                    Assert.IsNotNull(handlerDestination, "Invalid object returned to callback");
 
-                handlerDestination.EndInvoke(result);
+                    handlerDestination.EndInvoke(result);
+                }
+            }
+            catch (Exception ex)
+            {
+                m_OperationException = ex;
+            }
+            finally
+            {
+                m_Event.Set();
             }
         }
 
@@ -154,6 +169,8 @@ namespace GeographicRepresentation.TestLib
             // Wait to complete
             bool bSignaled = m_Event.WaitOne(WaitTimeManager.Interval);
             Assert.IsTrue(bSignaled, "Operation didn't complete");
+            Assert.IsNull(m_OperationException, "Save threw an exception");
+            Assert.IsTrue(m_bOperationResult, "Save didn't report success");
 
             if (m_bOperationResult)
             {
@@ -198,6 +215,8 @@ namespace GeographicRepresentation.TestLib
             // Wait to complete
             bool bSignaled = m_Event.WaitOne(WaitTimeManager.Interval);
             Assert.IsTrue(bSignaled, "Operation didn't complete");
+            Assert.IsNull(m_OperationException, "Save threw an exception");
+            Assert.IsTrue(m_bOperationResult, "Save didn't report success");
 
             if (m_bOperationResult)
             {
@@ -385,6 +404,7 @@ namespace GeographicRepresentation.TestLib
             operation.BeginInvoke(cityVM, new AsyncCallback(RemoveOperationCompleted), operation); 
             bool bSignaled = m_Event.WaitOne(WaitTimeManager.Interval);
             Assert.IsTrue(bSignaled, "Operation didn't complete");
+            Assert.IsNull(m_OperationException, "Removing the city threw an exception");
             // Checked against the same Country object read earlier, so the removal must act on
             // that instance.
             Assert.IsNull(country.Cities.FirstOrDefault(c => c.Id == city.Id), "Failed removing city from view model");
@@ -393,6 +413,7 @@ namespace GeographicRepresentation.TestLib
             operation.BeginInvoke(countryVM, new AsyncCallback(RemoveOperationCompleted), operation);
             bSignaled = m_Event.WaitOne(WaitTimeManager.Interval);
             Assert.IsTrue(bSignaled, "Operation didn't complete");
+            Assert.IsNull(m_OperationException, "Removing the country threw an exception");
             // The continent is read again from DataManager because the earlier object may still
             // list the removed country.
             continent = DataManager.Instance.GetContinent(continent.Id);
@@ -402,6 +423,7 @@ namespace GeographicRepresentation.TestLib
             operation.BeginInvoke(continentVM, new AsyncCallback(RemoveOperationCompleted), operation);
             bSignaled = m_Event.WaitOne(WaitTimeManager.Interval);
             Assert.IsTrue(bSignaled, "Operation didn't complete");
+            Assert.IsNull(m_OperationException, "Removing the continent threw an exception");
             // A new list view model is fetched so the check reads the data after removal, not the
             // earlier list.
             continentsVM = InterfacesFactory.Instance.GetContinentsListViewModel();
@@ -450,8 +472,10 @@ namespace GeographicRepresentation.TestLib
             Guid[] countryIds = continent.Countries.Select(c => c.Id).ToArray();
             Guid[] cityIds = continent.Countries.SelectMany(c => c.Cities).Select(c => c.Id).ToArray();
             IContinentsListViewModel continentsVM = InterfacesFactory.Instance.GetContinentsListViewModel();
+            IReadOnlyContinentViewModel continentVM = continentsVM.Continents.First(c => c.Id == continent.Id);
+            IReadonlyCountryViewModel countryVM = continentVM.Countries.First();
 
-            continentsVM.RemoveGeographicObject(continentsVM.Continents.First(c => c.Id == continent.Id));
+            continentsVM.RemoveGeographicObject(continentVM);
 
             Assert.IsTrue(countryIds.All(id => DataManager.Instance.GetCountry(id) == null), "A country of the removed continent remains");
             Assert.IsTrue(cityIds.All(id => DataManager.Instance.GetCity(id) == null), "A city of the removed continent remains");
@@ -460,6 +484,11 @@ namespace GeographicRepresentation.TestLib
             Assert.IsNull(DataManager.Instance.GetContinent(continent.Id), "The continent was not saved as removed");
             Assert.IsTrue(countryIds.All(id => DataManager.Instance.GetCountry(id) == null), "A country of the removed continent was not saved as removed");
             Assert.IsTrue(cityIds.All(id => DataManager.Instance.GetCity(id) == null), "A city of the removed continent was not saved as removed");
+            // Views of the removed continent and country refresh to empty lists.
+            continentVM.Refresh();
+            countryVM.Refresh();
+            Assert.AreEqual(0, continentVM.Countries.Count, "Countries shown for a removed continent");
+            Assert.AreEqual(0, countryVM.Cities.Count, "Cities shown for a removed country");
         }
 
         /// <summary>
@@ -467,18 +496,28 @@ namespace GeographicRepresentation.TestLib
         /// </summary>
         internal delegate void RemoveObjectDelegate(IReadOnlyViewModel obj);
         /// <summary>
-        /// Same pattern as OperationCompleted: the event is set first, then EndInvoke is called on
-        /// the delegate passed as AsyncState.
+        /// Same pattern as OperationCompleted: EndInvoke is called on the delegate passed as
+        /// AsyncState, any exception is kept, then the event is set.
         /// </summary>
         void RemoveOperationCompleted(IAsyncResult result)
         {
-            m_Event.Set();
-            if (result.IsCompleted)
+            try
             {
-                RemoveObjectDelegate handlerDestination = result.AsyncState as RemoveObjectDelegate;
-                Assert.IsNotNull(handlerDestination, "Invalid object returned to callback");
+                if (result.IsCompleted)
+                {
+                    RemoveObjectDelegate handlerDestination = result.AsyncState as RemoveObjectDelegate;
+                    Assert.IsNotNull(handlerDestination, "Invalid object returned to callback");
 
-                handlerDestination.EndInvoke(result);
+                    handlerDestination.EndInvoke(result);
+                }
+            }
+            catch (Exception ex)
+            {
+                m_OperationException = ex;
+            }
+            finally
+            {
+                m_Event.Set();
             }
         }
     }

@@ -40,6 +40,8 @@ namespace GeographicRepresentation.Lib.ViewModel
                 // GetCountry returns null for an unknown id, which makes the next line throw.
                 Country country = DataManager.Instance.GetCountry(m_CountryId);
                 country.Cities.Add(City);
+                // The city is in its country's list now, so a further Save is an edit.
+                m_CountryId = Guid.Empty;
             }
 
             // Saving writes every entry and reloads, so model instances held elsewhere are

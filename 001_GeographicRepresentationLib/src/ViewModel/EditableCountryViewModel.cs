@@ -76,6 +76,8 @@ namespace GeographicRepresentation.Lib.ViewModel
                 // GetContinent returns null for an unknown id, which makes the Add throw.
                 Continent continent = DataManager.Instance.GetContinent(m_ContinentId);
                 continent.Countries.Add(Country);
+                // The country is in its continent's list now, so a further Save is an edit.
+                m_ContinentId = Guid.Empty;
             }
 
             DataManager.Instance.SaveDataIntoStorage();

@@ -40,7 +40,7 @@ namespace GeographicRepresentation.Lib.ViewModel
 
         /// <summary>
         /// Reloads from file, rebinds to the new instance and rebuilds the child views; a removed
-        /// id leaves Continent null and the loop throws.
+        /// id leaves Continent null and no countries.
         /// </summary>
         public void Refresh()
         {
@@ -49,9 +49,12 @@ namespace GeographicRepresentation.Lib.ViewModel
             Continent = DataManager.Instance.GetContinent(Id);
 
             m_Countries.Clear();
-            for (int i = 0; i < this.Continent.Countries.Count; i++)
+            if (Continent != null)
             {
-                m_Countries.Add(new ReadOnlyCountryViewModel(Continent.Countries[i]));
+                for (int i = 0; i < this.Continent.Countries.Count; i++)
+                {
+                    m_Countries.Add(new ReadOnlyCountryViewModel(Continent.Countries[i]));
+                }
             }
         }
 

@@ -39,8 +39,7 @@ namespace GeographicRepresentation.Lib.ViewModel
         }
 
         /// <summary>
-        /// Same rebinding as the continent view; a removed id leaves Country null and the loop
-        /// throws.
+        /// Same rebinding as the continent view; a removed id leaves Country null and no cities.
         /// </summary>
         public void Refresh()
         {
@@ -49,9 +48,12 @@ namespace GeographicRepresentation.Lib.ViewModel
             Country = DataManager.Instance.GetCountry(Id);
 
             m_Cities.Clear();
-            for (int i = 0; i < Country.Cities.Count; i++)
+            if (Country != null)
             {
-                m_Cities.Add(new ReadOnlyCityViewModel(Country.Cities[i]));
+                for (int i = 0; i < Country.Cities.Count; i++)
+                {
+                    m_Cities.Add(new ReadOnlyCityViewModel(Country.Cities[i]));
+                }
             }
         }
 
