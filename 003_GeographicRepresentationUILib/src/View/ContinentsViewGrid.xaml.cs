@@ -54,9 +54,10 @@ namespace GeographicRepresentation.UILib.View
             IContinentsListViewModel continentList = InterfacesFactory.Instance.GetContinentsListViewModel();
             this.DataContext = continentList;
 
-            // Throws when the list is empty, because the first continent is read by index and no
-            // count is checked.
-            this.SelectedObject = continentList.Continents[0];
+            // An empty list leaves no selection. The first continent is wired to its change event
+            // like any later selection.
+            this.SelectedObject = continentList.Continents.FirstOrDefault();
+            RegisterChangedDataEvent();
         }
 
         private void continentsView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<Object> e)

@@ -18,6 +18,11 @@ namespace GeographicRepresentation.UILib.View
         private IEditableCityViewModel m_DataContext;
         private Timer m_Timer;
         private DateTime m_CurrentTime;
+        /// <summary>
+        /// Set when a save or cancel starts; both commands stay disabled until the dialog closes,
+        /// so only one operation ends in EndOperation.
+        /// </summary>
+        private bool m_bOperationRunning;
         public static RoutedUICommand cmd_SaveCity = new RoutedUICommand("saveCity", "saveCity", typeof(EditCityWindow));
         public static RoutedUICommand cmd_Cancel = new RoutedUICommand("cancelCity", "cancelCity", typeof(EditCityWindow));
 
@@ -122,6 +127,7 @@ namespace GeographicRepresentation.UILib.View
         private void onSave(object sender, ExecutedRoutedEventArgs args)
         {
             this.Cursor = Cursors.Wait;
+            m_bOperationRunning = true;
             SimpleOperationDelegate asyncOp = new SimpleOperationDelegate(SaveOperation);
             // Save and edit-cancel both end in EndOperation, which closes the dialog with
             // DialogResult true so the caller refreshes its tree.
@@ -134,7 +140,7 @@ namespace GeographicRepresentation.UILib.View
 
             // Save stays disabled until the name is non-empty and the population parses as a
             // positive int. For example, "0", "-5" and "12.5" all keep it disabled.
-            args.CanExecute = txtName.Text.Length > 0 &&
+            args.CanExecute = !m_bOperationRunning && txtName.Text.Length > 0 &&
                               int.TryParse(txtPopulation.Text, out population) && population > 0;
         }
 
@@ -166,6 +172,7 @@ namespace GeographicRepresentation.UILib.View
             if (!m_bNew)
             {
                 this.Cursor = Cursors.Wait;
+                m_bOperationRunning = true;
                 SimpleOperationDelegate asyncOp = new SimpleOperationDelegate(CancelOperation);
                 asyncOp.BeginInvoke(new AsyncCallback(this.OperationCompleted), asyncOp);
             }
@@ -177,7 +184,7 @@ namespace GeographicRepresentation.UILib.View
 
         private void canCancel(object sender, CanExecuteRoutedEventArgs args)
         {
-            args.CanExecute = true;
+            args.CanExecute = !m_bOperationRunning;
         }
 
         private void CancelOperation()
@@ -207,9 +214,9 @@ namespace GeographicRepresentation.UILib.View
         public IList<short> GetValues()
         {
             List<short> result = new List<short>();
-            // This yields offsets -12 through 11, which is 24 values. The strict bound leaves out
-            // +12. The list feeds the UTC offset combo box.
-            for (short i = -12; i < 12; i++)
+            // This yields offsets -12 through +14, which is 27 values, so every zone in use has
+            // its offset. The list feeds the UTC offset combo box.
+            for (short i = -12; i <= 14; i++)
             {
                 result.Add(i);
             }

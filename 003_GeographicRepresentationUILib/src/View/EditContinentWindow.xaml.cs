@@ -22,6 +22,11 @@ namespace GeographicRepresentation.UILib.View
         /// </summary>
         private Guid m_ContinentId;
         private IEditableContinentViewModel m_DataContext;
+        /// <summary>
+        /// Set when a save or cancel starts; both commands stay disabled until the dialog closes,
+        /// so only one operation ends in EndOperation.
+        /// </summary>
+        private bool m_bOperationRunning;
 
         public EditContinentWindow()
         {
@@ -116,6 +121,7 @@ namespace GeographicRepresentation.UILib.View
         private void onSave(object sender, ExecutedRoutedEventArgs args)
         {
             this.Cursor = Cursors.Wait;
+            m_bOperationRunning = true;
             SimpleOperationDelegate del = new SimpleOperationDelegate(SaveOperation);
             del.BeginInvoke(OperationCompleted, del);
         }
@@ -126,7 +132,7 @@ namespace GeographicRepresentation.UILib.View
 
             // Allows saving only with a non-empty name and a count that parses as an Int32 greater
             // than zero; "0", "-3" or "12a" disable it.
-            args.CanExecute = ((txtName.Text.Length > 0) && (txtNumOfCountries.Text.Length > 0) && Int32.TryParse(txtNumOfCountries.Text, out number) && number > 0);
+            args.CanExecute = (!m_bOperationRunning && (txtName.Text.Length > 0) && (txtNumOfCountries.Text.Length > 0) && Int32.TryParse(txtNumOfCountries.Text, out number) && number > 0);
         }
 
         private void SaveOperation()
@@ -166,6 +172,7 @@ namespace GeographicRepresentation.UILib.View
             if (m_ContinentId != Guid.Empty)
             {
                 this.Cursor = Cursors.Wait;
+                m_bOperationRunning = true;
                 SimpleOperationDelegate del = new SimpleOperationDelegate(CancelOperation);
                 del.BeginInvoke(OperationCompleted, del);
             }
@@ -177,7 +184,7 @@ namespace GeographicRepresentation.UILib.View
 
         private void canCancel(object sender, CanExecuteRoutedEventArgs args)
         {
-            args.CanExecute = true;
+            args.CanExecute = !m_bOperationRunning;
         }
 
         private void CancelOperation()

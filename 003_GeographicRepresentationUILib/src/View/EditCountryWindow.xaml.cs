@@ -14,6 +14,11 @@ namespace GeographicRepresentation.UILib.View
         private Guid m_Id;
         private bool m_bNew;
         private IEditableCountryViewModel m_DataContext;
+        /// <summary>
+        /// Set when a save or cancel starts; both commands stay disabled until the dialog closes,
+        /// so only one operation ends in EndOperation.
+        /// </summary>
+        private bool m_bOperationRunning;
         public static RoutedUICommand cmd_SaveCountry = new RoutedUICommand("saveCountry", "saveCountry", typeof(EditCountryWindow));
         public static RoutedUICommand cmd_Cancel = new RoutedUICommand("cancelCountry", "cancelCountry", typeof(EditCountryWindow));
         
@@ -99,6 +104,7 @@ namespace GeographicRepresentation.UILib.View
         private void onSave(object sender, ExecutedRoutedEventArgs args)
         {
             this.Cursor = Cursors.Wait;
+            m_bOperationRunning = true;
             SimpleOperationDelegate asyncOp = new SimpleOperationDelegate(SaveOperation);
             // Save and edit-cancel both end in EndOperation, which sets DialogResult to true and
             // closes the dialog.
@@ -112,7 +118,7 @@ namespace GeographicRepresentation.UILib.View
 
             // Save needs a non-empty name, a positive int size and a birth rate that parses as a
             // float above zero. For example, size "0" or birth rate "0.0" keeps it disabled.
-            args.CanExecute = txtName.Text.Length > 0 &&
+            args.CanExecute = !m_bOperationRunning && txtName.Text.Length > 0 &&
                 int.TryParse(txtSize.Text,out size) &&
                 float.TryParse(txtBirthRate.Text, out birthRate) && size > 0 && birthRate > 0.0f;
         }
@@ -144,6 +150,7 @@ namespace GeographicRepresentation.UILib.View
             if (!m_bNew)
             {
                 this.Cursor = Cursors.Wait;
+                m_bOperationRunning = true;
                 SimpleOperationDelegate asyncOp = new SimpleOperationDelegate(CancelOperation);
                 asyncOp.BeginInvoke(new AsyncCallback(this.OperationCompleted), asyncOp);
             }
@@ -155,7 +162,7 @@ namespace GeographicRepresentation.UILib.View
 
         private void canCancel(object sender, CanExecuteRoutedEventArgs args)
         {
-            args.CanExecute = true;
+            args.CanExecute = !m_bOperationRunning;
         }
 
         private void CancelOperation()
