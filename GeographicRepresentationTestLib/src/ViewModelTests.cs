@@ -23,7 +23,7 @@ namespace GeographicRepresentation.TestLib
             // removals in one test never reach the source file; the relative path assumes the
             // tests run four levels below the solution folder (bin\Debug\net48 of the tests).
             string sDestDataFile = string.Format("{0}\\{1}", Directory.GetCurrentDirectory(), "Resources\\data.xml");
-            string sSrcDataFile = string.Format("{0}\\..\\..\\..\\..\\001_GeographicRepresentationLib\\src\\{1}", Directory.GetCurrentDirectory(), "Resources\\data.xml");
+            string sSrcDataFile = string.Format("{0}\\..\\..\\..\\..\\GeographicRepresentationLib\\src\\{1}", Directory.GetCurrentDirectory(), "Resources\\data.xml");
             // File.Copy fails if the destination folder does not exist, so it is created first;
             // CreateDirectory does nothing if it already exists.
             Directory.CreateDirectory(string.Format("{0}\\{1}", Directory.GetCurrentDirectory(), "Resources"));
