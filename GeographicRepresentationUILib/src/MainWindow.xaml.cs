@@ -124,8 +124,8 @@ namespace GeographicRepresentation.UILib
             IContinentsListViewModel list = this.treeView.DataContext as IContinentsListViewModel;
             // Removal runs on a pool thread. The delegate itself is passed as state so the
             // completion can call EndInvoke on it.
-            RemoveObjectFromViewDelegate asyncRemoveo = new RemoveObjectFromViewDelegate(list.RemoveGeographicObject);
-            asyncRemoveo.BeginInvoke(this.treeView.SelectedObject, new AsyncCallback(this.OperationCompleted), asyncRemoveo);
+            RemoveObjectFromViewDelegate asyncRemove = new RemoveObjectFromViewDelegate(list.RemoveGeographicObject);
+            asyncRemove.BeginInvoke(this.treeView.SelectedObject, new AsyncCallback(this.OperationCompleted), asyncRemove);
         }
 
 
@@ -143,9 +143,9 @@ namespace GeographicRepresentation.UILib
         {
             this.Cursor = Cursors.Arrow;
             //EndInvoke the AsyncOperation delegate
-            RemoveObjectFromViewDelegate asyncRemoveo = result.AsyncState as RemoveObjectFromViewDelegate;
+            RemoveObjectFromViewDelegate asyncRemove = result.AsyncState as RemoveObjectFromViewDelegate;
             // EndInvoke rethrows on the UI thread any exception raised during removal.
-            asyncRemoveo.EndInvoke(result);
+            asyncRemove.EndInvoke(result);
 
             this.treeView.UpdateData();
         }
