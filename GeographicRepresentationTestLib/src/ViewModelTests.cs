@@ -283,7 +283,7 @@ namespace GeographicRepresentation.TestLib
             bExceptionCaught = false;
             try
             {
-                continentVM.ContinentName = DateTime.Now.ToString(); ;
+                continentVM.ContinentName = DateTime.Now.ToString();
             }
             catch (Exception)
             {
@@ -296,7 +296,7 @@ namespace GeographicRepresentation.TestLib
             bExceptionCaught = false;
             try
             {
-                continentVM.BestCityToBeIn = DateTime.Now.ToString(); ;
+                continentVM.BestCityToBeIn = DateTime.Now.ToString();
             }
             catch (Exception)
             {
@@ -317,7 +317,7 @@ namespace GeographicRepresentation.TestLib
             bExceptionCaught = false;
             try
             {
-                countryVM.CountryName = DateTime.Now.ToString(); ;
+                countryVM.CountryName = DateTime.Now.ToString();
             }
             catch (Exception)
             {
